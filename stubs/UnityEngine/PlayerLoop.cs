@@ -250,6 +250,7 @@ namespace UnityEngine
             routines.Clear();
             destroyQueue.Clear();
             contacts.Clear();
+            physicsTime = 0;
             SceneManager.pending = null;
             Time.timeScale = 1;
             Application.hasQuit = false;
