@@ -71,7 +71,7 @@ public static class Program
         }
         catch (Exception e) when (e is ArgumentException or FormatException or IndexOutOfRangeException)
         {
-            Console.WriteLine($"{line}: {e.Message}");
+            Console.WriteLine($"{line}: {(e is IndexOutOfRangeException ? "a word is missing" : e.Message)}");
         }
     }
 

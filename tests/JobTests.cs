@@ -22,7 +22,7 @@ public class JobTests : Play
         PlayerPrefs.SetInt("CurrentAmount", 75);
         PlayerPrefs.Save();
         PlayerLoop.Reset();
-        PlayerPrefs.path = PlayerPrefs.path;
+        PlayerPrefs.path = PlayerPrefs.path; // a new run reads the file again
         Program.Start();
         Assert.Equal(75, Cash);
     }
@@ -70,7 +70,6 @@ public class JobTests : Play
         Do("key escape", "click PopupCanvas YesButtonPressed");
         Assert.True(Application.hasQuit);
 
-        Application.Quit();
         PlayerLoop.Reset();
         Program.Start();
         Do("click MainMenu PlayButtonPressed", "wait 1");
