@@ -86,10 +86,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Nothing is drawn, so a colour carries no channels.</summary>
     public struct Color
     {
-        public float r, g, b, a;
-
-        public static Color black => new() { a = 1 };
+        public static Color black => new();
     }
 }
