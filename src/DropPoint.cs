@@ -10,7 +10,7 @@ public class DropPoint : MonoBehaviour {
 
     public GameObject FinalDestination;
     /// <summary>
-    /// 1 until the stand-up animation has played, so it is not restarted on later steps.
+    /// 1 until the walk-out has started, so it is not started again on later steps.
     /// </summary>
     int Status;
 
@@ -43,7 +43,8 @@ public class DropPoint : MonoBehaviour {
             // Inside physics callbacks deltaTime is the fixed step, so this moves about 1 unit per
             // second, and only while the trigger keeps firing.
             GameObject.Find("ScriptManager").GetComponent<Game_Manager>().Passenger.transform.position = Vector3.MoveTowards(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().Passenger.transform.position, FinalDestination.transform.position, 1.0f * Time.deltaTime);
-            StartCoroutine(GoOutAnim());
+            if (Status == 1)
+                StartCoroutine(GoOutAnim());
         }
     }
 

@@ -12,8 +12,8 @@ public class TukTukStop : MonoBehaviour
     public GameObject Person1;
     public GameObject Destination;
     /// <summary>
-    /// Set to 1 in Start and to 0 once the walk animation has started, so repeated SitAnim runs do
-    /// not restart the walk.
+    /// Set to 1 in Start and to 0 once SitAnim has started, so it is not started again on later
+    /// steps.
     /// </summary>
     private int Status ;
     
@@ -43,17 +43,16 @@ public class TukTukStop : MonoBehaviour
             GameObject.Find("ScriptManager").GetComponent<GameUIManager>().WaitingTimeContainer.gameObject.SetActive(true);
         }
         
-        // This check sits outside the tag test, so any collider staying in the trigger runs it
-        // once the timer is low.
-        if(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().StayTime <0.01)
+        // Only the tuktuk staying here seats the passenger once the timer is low.
+        if(col.tag == "TukTuk" && GameObject.Find("ScriptManager").GetComponent<Game_Manager>().StayTime <0.01)
         {
             // Parenting to the seat makes the passenger follow the moving tuktuk, and MoveTowards
             // slides it 2 units per second toward the seat.
             Person1.transform.parent = GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTukSeat.transform;
             Person1.transform.position = Vector3.MoveTowards(Person1.transform.position,GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTukSeat.transform.position, 2 * Time.deltaTime);
-            // This starts a new coroutine on every stay step while the timer is low, so several
-            // can run at once.
-            StartCoroutine(SitAnim());
+            // Status keeps this to one coroutine, though the stay steps go on while it runs.
+            if (Status == 1)
+                StartCoroutine(SitAnim());
         }
     }
     

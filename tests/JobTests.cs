@@ -202,6 +202,9 @@ public class JobTests : Play
         Assert.Equal("Walk", Get<Animation>("Passenger").playing);
         Assert.False(Shown("StopWatch"));
         Assert.Equal("FinalSpot", Any("Passenger").transform.parent.name);
+        Assert.False(Get<RCCCarControllerV2>("TukTuk").engineRunning);
+        Do("wait 0.1");
+        Assert.False(Get<RCCCarControllerV2>("TukTuk").engineRunning);
         Do("wait 4");
         Assert.Equal("LevelComplete", Scene);
         Assert.Equal(0, PlayerPrefs.GetInt("Level2Locked"));
