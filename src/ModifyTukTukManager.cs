@@ -28,11 +28,13 @@ public class ModifyTukTukManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Every visit resets the saved colour to 1 and shows Body[0], so a colour picked on an
-        // earlier visit is not kept.
-        PlayerPrefs.SetInt("BodyMaterial", 1);
+        // The first visit saves colour 1; later visits show the colour picked before.
+        if(!PlayerPrefs.HasKey("BodyMaterial"))
+        {
+            PlayerPrefs.SetInt("BodyMaterial", 1);
+        }
         PlayerPrefs.Save();
-        TukTukBody.material = Body[0] ;
+        TukTukBody.material = Body[PlayerPrefs.GetInt("BodyMaterial") - 1] ;
         
         // Bars restore their saved fill. The first-run default for each is 0.2.
         MaxSpeedFillAmount.fillAmount = PlayerPrefs.GetFloat("MaxSpeedFillAmount");
@@ -278,8 +280,7 @@ public class ModifyTukTukManager : MonoBehaviour
     
     void MoreGameButtonStatus()
     {
-        // This acts only when cash is at or below zero. Above zero the button keeps whatever state
-        // it last had.
+        // The button shows only when cash is at or below zero and a video is ready.
         if(PlayerPrefs.GetInt("CurrentAmount") <= 0)
         {
             if(FindObjectOfType<AdsInAppManager>().isRewardedVideoAvailable())
@@ -291,6 +292,10 @@ public class ModifyTukTukManager : MonoBehaviour
             {
                 VideoButton.gameObject.SetActive(false);
             }
+        }
+        else
+        {
+            VideoButton.gameObject.SetActive(false);
         }
     }
     

@@ -90,7 +90,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void GarageColourPaintsBodyAndIsResetOnEntry()
+    public void GarageColourPaintsBodyAndIsKeptOnReturn()
     {
         ToGarage();
         Do("click Garage ChangeRikshaColourButtonPressed 3");
@@ -98,8 +98,8 @@ public class JobTests : Play
         Assert.Equal(3, PlayerPrefs.GetInt("BodyMaterial"));
 
         Do("click Garage BackButtonPressed", "wait 1", "click SelectLevel LevelButtonPressed 1", "wait 1");
-        Assert.Equal(1, PlayerPrefs.GetInt("BodyMaterial"));
-        Assert.Equal("Yellow", Get<Renderer>("TukTukBody").material.name);
+        Assert.Equal(3, PlayerPrefs.GetInt("BodyMaterial"));
+        Assert.Equal("Green", Get<Renderer>("TukTukBody").material.name);
     }
 
     [Fact]
