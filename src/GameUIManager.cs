@@ -70,7 +70,8 @@ public class GameUIManager : MonoBehaviour {
     {
         GameObject.Find("SoundManager").GetComponent<SoundManager>().ButtonSoundClip();
 
-        // Time.timeScale carries across scene loads.
+        // Time.timeScale carries across scene loads, so the pause's freeze is lifted first.
+        Time.timeScale = 1;
         Initiate.Fade("Menu", Color.black, 3.0f);
 
     }
@@ -79,6 +80,7 @@ public class GameUIManager : MonoBehaviour {
     {
         GameObject.Find("SoundManager").GetComponent<SoundManager>().ButtonSoundClip();
 
+        Time.timeScale = 1;
         Initiate.Fade("Loading", Color.black, 3.0f);
 
     }

@@ -246,6 +246,7 @@ public class JobTests : Play
         Assert.Equal(1, Time.timeScale);
         Do("click ScriptManager PauseButtonPressed", "click ScriptManager MainMenuButtonPressed", "wait 1");
         Assert.Equal("Menu", Scene);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
