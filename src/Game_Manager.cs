@@ -22,6 +22,7 @@ public class Game_Manager : MonoBehaviour {
     public GameObject[] StartingPoint;
     public GameObject CameraButton;
     int currency;
+    bool levelFailed;
 
     void Start()
     {
@@ -64,8 +65,10 @@ public class Game_Manager : MonoBehaviour {
         {
             StopWatch();
             StopWatchContainer.gameObject.SetActive(true);
-            if (StopWatchTime < 1)
+            // The time stays below 1, so the failure is started on the first such frame only.
+            if (StopWatchTime < 1 && !levelFailed)
             {
+                levelFailed = true;
                 StartCoroutine(LevelFailed());
             }
         }
