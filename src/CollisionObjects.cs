@@ -21,9 +21,10 @@ public class CollisionObjects : MonoBehaviour {
         if (col.gameObject.tag == "TukTuk")
         {
             // LevelFailed runs on this obstacle, so disabling the obstacle during the 3 s wait
-            // stops it. Each hit starts its own coroutine.
+            // stops it. Each hit starts its own coroutine; only a running engine is killed.
             StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
-            GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+            if (GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().engineRunning)
+                GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
         }
     }
     /// <summary>
@@ -34,7 +35,8 @@ public class CollisionObjects : MonoBehaviour {
         if (col.gameObject.tag == "TukTuk")
         {
             StartCoroutine(GameObject.Find("ScriptManager").GetComponent<Game_Manager>().LevelFailed());
-            GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+            if (GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().engineRunning)
+                GameObject.Find("ScriptManager").GetComponent<Game_Manager>().TukTuk.gameObject.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
         }
     }
 }
