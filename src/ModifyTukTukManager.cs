@@ -51,7 +51,7 @@ public class ModifyTukTukManager : MonoBehaviour
         // call.
         CashText.text = PlayerPrefs.GetInt("CurrentAmount").ToString() + " $";
        
-        MoreGameButtonStatus();
+        VideoButtonStatus();
     }
     
     void EscapeButtonPressed()
@@ -278,7 +278,7 @@ public class ModifyTukTukManager : MonoBehaviour
         PlayerPrefs.Save();
     }
     
-    void MoreGameButtonStatus()
+    void VideoButtonStatus()
     {
         // The button shows only when cash is at or below zero and a video is ready.
         if(PlayerPrefs.GetInt("CurrentAmount") <= 0)
