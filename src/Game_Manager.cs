@@ -21,7 +21,6 @@ public class Game_Manager : MonoBehaviour {
     public GameObject Arrow;
     public GameObject[] StartingPoint;
     public GameObject CameraButton;
-    int currency;
     bool levelFailed;
 
     void Start()
@@ -42,8 +41,7 @@ public class Game_Manager : MonoBehaviour {
         // Keeps the stored cash from staying negative.
         if (PlayerPrefs.GetInt("CurrentAmount") < 0)
         {
-            currency = 0;
-            PlayerPrefs.SetInt("CurrentAmount", currency);
+            PlayerPrefs.SetInt("CurrentAmount", 0);
             PlayerPrefs.Save();
         }
     }
