@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of the game, each played from the start through the host.</summary>
+/// <summary>One test for each thing the game does, each played from the start through the host.</summary>
 public class JobTests : Play
 {
     [Fact]

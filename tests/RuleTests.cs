@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using Activator = UnityStandardAssets.Utility.TimedObjectActivator;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches that the game's features rest on.</summary>
 public class RuleTests : Play
 {
     [Fact]
